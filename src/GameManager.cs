@@ -226,6 +226,6 @@ public class GameManager : MonoBehaviour {
         if (Time.timeScale < 1) { Time.timeScale = 1; }
         AdManager.inc.ShowBanner(false);
         SoundManager.inc.KlikSoundFx();
-        SceneManager.LoadScene("Loading",LoadSceneMode.Single);
+        SceneManager.LoadScene("Loading",LoadSceneMode.Additive);
     }//Back 
 }

@@ -51,7 +51,7 @@ public class MenuManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Fades to black for 0.9 s before switching to the Loading scene.
+    /// Fades to black for 0.9 s before adding the Loading scene over the menu.
     /// </summary>
     private IEnumerator ienumPlay() {
         bikeRide.Stop();
@@ -60,7 +60,7 @@ public class MenuManager : MonoBehaviour {
         animFade.SetBool("FadeOut", false);
         animFade.SetBool("FadeIn", true);
         yield return new WaitForSeconds(0.9f);
-        SceneManager.LoadScene("Loading",LoadSceneMode.Single);
+        SceneManager.LoadScene("Loading",LoadSceneMode.Additive);
     }//Play
     
     public void ShowExitForm(bool show) { StartCoroutine(ienumShowExitForm(show)); }
