@@ -69,7 +69,6 @@ namespace UnityEngine {
             Time.deltaTime = Step * Time.timeScale;
             now += Time.deltaTime;
             realNow += Step;
-            Input.touches.Clear();
             Input.touches.AddRange(Input.queued);
             Input.queued.Clear();
 
@@ -94,10 +93,8 @@ namespace UnityEngine {
             }
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) { Resume(owner, routine); }
-
         // Runs up to the next yield: WaitForSeconds waits in scaled time, anything else one frame.
-        static void Resume(MonoBehaviour owner, IEnumerator routine) {
+        internal static void Resume(MonoBehaviour owner, IEnumerator routine) {
             if (routine.MoveNext()) {
                 routines.Add((owner, routine, routine.Current is WaitForSeconds w ? now + w.seconds : now));
             }

@@ -153,7 +153,7 @@ namespace UnityEngine {
         internal override void Awaken() { Engine.Call(this, "Awake"); }
 
         /// <summary>Runs the routine at once up to its first yield.</summary>
-        public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
+        public void StartCoroutine(IEnumerator routine) { Engine.Resume(this, routine); }
 
         /// <summary>Stops only coroutines started by name, as the engine does; the scripts start none so.</summary>
         public void StopCoroutine(string methodName) { }

@@ -52,7 +52,6 @@ namespace UnityEngine {
 
     public static class Time {
         internal static float scale = 1;
-        public static float time => (float)Engine.now;
         public static float deltaTime { get; internal set; }
         public static float timeScale {
             get => scale;
