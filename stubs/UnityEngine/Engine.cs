@@ -22,7 +22,6 @@ namespace UnityEngine {
         internal static readonly List<Repeat> invokes = new List<Repeat>();
         internal static readonly List<(int scene, LoadSceneMode mode, AsyncOperation op)> loads = new List<(int, LoadSceneMode, AsyncOperation)>();
         static readonly List<(MonoBehaviour owner, IEnumerator routine, double until)> routines = new List<(MonoBehaviour, IEnumerator, double)>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static bool building;
         internal static int activeScene = -1;
         internal static double now, realNow;
@@ -134,12 +133,7 @@ namespace UnityEngine {
 
         /// <summary>Calls a script's method by name, private ones too, as the engine sends its messages.</summary>
         internal static void Call(MonoBehaviour b, string name, object arg = null) {
-            if (!methods.TryGetValue((b.GetType(), name), out var m)) {
-                for (var t = b.GetType(); m == null && t != null; t = t.BaseType) {
-                    m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                }
-                methods[(b.GetType(), name)] = m;
-            }
+            var m = b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             m?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null);
         }
 

@@ -62,7 +62,7 @@ namespace UnityEngine {
     public static class Random {
         static readonly System.Random random = new System.Random();
         /// <summary>From min up to, not including, max.</summary>
-        public static int Range(int min, int max) => min < max ? random.Next(min, max) : min;
+        public static int Range(int min, int max) => random.Next(min, max);
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
