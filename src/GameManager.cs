@@ -40,6 +40,10 @@ public class GameManager : MonoBehaviour {
     /// Set in Awake with no guard; each scene load replaces it with the new instance.
     /// </summary>
     public  static GameManager inc { get; private set; }
+    /// <summary>
+    /// The last pause or resume started, so the next one or Back can stop it before its wait ends.
+    /// </summary>
+    private Coroutine pausing;
 
     private void Awake() {
         inc = this;
@@ -153,6 +157,8 @@ public class GameManager : MonoBehaviour {
         StopEnemyAnimator(true);
         fadeObj.SetActive(true);
         MuteSoundEnemy(true);
+        // Saved before any wait, so a Restart or Back that reloads the scene cannot lose a new record.
+        CheckNewData();
         yield return new WaitForSeconds(time);
         GameoverPanel.SetActive(true);
         AdManager.inc.ShowBanner(true);
@@ -161,12 +167,11 @@ public class GameManager : MonoBehaviour {
         // Counts up from 0 to the final values; score is counted at 0.02 s per step with a coin
         // sound each time.
         HitungScoreAndDistance(0.02f, 0.03f);
-        // Runs right after the count-ups start, so records are saved at once whatever the
-        // animation is doing.
-        CheckNewData();
     }//Gameover
     
-    public void Pause(bool pause) { StartCoroutine(ienumPaused(pause)); }
+    public void Pause(bool pause) {
+        if (pausing != null) { StopCoroutine(pausing); }
+        pausing = StartCoroutine(ienumPaused(pause)); }
 
     private IEnumerator ienumPaused(bool pause) {
         
@@ -224,6 +229,8 @@ public class GameManager : MonoBehaviour {
     
     public void Back() {
         if (Time.timeScale < 1) { Time.timeScale = 1; }
+        // This scene runs on under the loading screen; a pause still waiting would freeze it there.
+        if (pausing != null) { StopCoroutine(pausing); }
         AdManager.inc.ShowBanner(false);
         SoundManager.inc.KlikSoundFx();
         SceneManager.LoadScene("Loading",LoadSceneMode.Additive);

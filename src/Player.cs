@@ -66,7 +66,8 @@ public class Player : MonoBehaviour {
     private void JumpController() {
         var jump = false;
 
-        if (Input.touchCount > 0) { 
+        // No jump after game over or while paused, when Grounds keeps its last value.
+        if (Input.touchCount > 0 && !GameManager.inc.isGameover && !GameManager.inc.isPause) { 
             if(Input.GetTouch(0).phase == TouchPhase.Began) {
                 // Taps that land on UI, such as the pause button, must not also trigger a jump.
                 jump = !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);

@@ -207,6 +207,9 @@ public class JobTests : IDisposable {
         foreach (var s in new[] { "[hide] PausePanel", "[ad] banner shown", "[sound] enemy unmuted", "[sound] bike ride unmuted", "[anim] Rider plays" }) {
             Assert.Contains(s, resumed);
         }
+        // A resume before time has frozen is not undone by the pause's wait.
+        Assert.Contains("[hide] PausePanel", Play("Pause true", "wait 0.5", "Pause false", "wait 1.1"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -230,6 +233,8 @@ public class JobTests : IDisposable {
         Assert.Contains("[scene] Game loaded", again);
         Assert.Contains("[text] Score: \" Score : 0\"", again);
         Assert.Empty(GameObject.FindGameObjectsWithTag("CoinGroup"));
+        Play("wait 3.1", "coin", "crash", "wait 0.6", "Restart");
+        Assert.Equal(new[] { "Highscore=2" }, File.ReadAllLines(prefs));
     }
 
     [Fact]
@@ -245,6 +250,8 @@ public class JobTests : IDisposable {
         Assert.Contains("[text] BestDistance: \" Best Distance : 1M \"", menu);
 
         Play("wait 1", "Play", "wait 6", "Pause true", "wait 1.1", "Back", "wait 2.2");
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Play("wait 1", "Play", "wait 6", "Pause true", "wait 0.5", "Back", "wait 2.2");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
     }
 

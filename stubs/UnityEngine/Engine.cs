@@ -21,7 +21,7 @@ namespace UnityEngine {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Repeat> invokes = new List<Repeat>();
         internal static readonly List<(int scene, LoadSceneMode mode, AsyncOperation op)> loads = new List<(int, LoadSceneMode, AsyncOperation)>();
-        static readonly List<(MonoBehaviour owner, IEnumerator routine, double until)> routines = new List<(MonoBehaviour, IEnumerator, double)>();
+        internal static readonly List<(MonoBehaviour owner, IEnumerator routine, double until)> routines = new List<(MonoBehaviour, IEnumerator, double)>();
         internal static bool building;
         internal static int activeScene = -1;
         internal static double now, realNow;

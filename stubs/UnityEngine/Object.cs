@@ -153,7 +153,10 @@ namespace UnityEngine {
         internal override void Awaken() { Engine.Call(this, "Awake"); }
 
         /// <summary>Runs the routine at once up to its first yield.</summary>
-        public void StartCoroutine(IEnumerator routine) { Engine.Resume(this, routine); }
+        public Coroutine StartCoroutine(IEnumerator routine) { Engine.Resume(this, routine); return new Coroutine { routine = routine }; }
+
+        /// <summary>A stopped routine is not resumed again.</summary>
+        public void StopCoroutine(Coroutine coroutine) { Engine.routines.RemoveAll(r => r.routine == coroutine.routine); }
 
         /// <summary>Stops only coroutines started by name, as the engine does; the scripts start none so.</summary>
         public void StopCoroutine(string methodName) { }

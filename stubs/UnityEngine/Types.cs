@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine, not the engine: values, time, input, settings and the components that the game's
 // scripts use. It plays no audio and simulates no physics; it writes what a player would see or hear.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -44,6 +45,9 @@ namespace UnityEngine {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
+
+    /// <summary>A started routine, to stop it by.</summary>
+    public class Coroutine { internal IEnumerator routine; }
 
     public class AsyncOperation {
         /// <summary>While false, the loaded scene is held back.</summary>
