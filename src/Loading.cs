@@ -17,16 +17,16 @@ public class Loading : MonoBehaviour {
        if (ActiveSceneIndex == 0) {
             // Build index 1 must be the loading scene's target and index 0 the other, since the
             // code swaps between these two.
-            AsyncOperation oo = SceneManager.LoadSceneAsync(1);
-            oo.allowSceneActivation = false;
+            AsyncOperation loadOperation = SceneManager.LoadSceneAsync(1);
+            loadOperation.allowSceneActivation = false;
             yield return new WaitForSeconds(5f);
-            oo.allowSceneActivation = true;
+            loadOperation.allowSceneActivation = true;
             yield break;
         }else if(ActiveSceneIndex == 1) {
-            AsyncOperation oo = SceneManager.LoadSceneAsync(0);
-            oo.allowSceneActivation = false;
+            AsyncOperation loadOperation = SceneManager.LoadSceneAsync(0);
+            loadOperation.allowSceneActivation = false;
             yield return new WaitForSeconds(2f);
-            oo.allowSceneActivation = true;
+            loadOperation.allowSceneActivation = true;
             yield break;
         }
     }
