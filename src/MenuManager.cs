@@ -93,8 +93,8 @@ public class MenuManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// -1 is Unity's SleepTimeout.NeverSleep, which keeps the phone screen on.
+    /// SleepTimeout.NeverSleep keeps the phone screen on.
     /// </summary>
-    private void setScreenSleep() { if (Screen.sleepTimeout != -1) { Screen.sleepTimeout = -1; }}
+    private void setScreenSleep() { if (Screen.sleepTimeout != SleepTimeout.NeverSleep) { Screen.sleepTimeout = SleepTimeout.NeverSleep; }}
 
 }

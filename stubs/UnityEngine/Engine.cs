@@ -34,7 +34,7 @@ namespace UnityEngine {
             objects.Clear(); invokes.Clear(); loads.Clear(); routines.Clear(); scenes.Clear();
             Input.touches.Clear(); Input.queued.Clear();
             now = realNow = 0; activeScene = -1; quit = false;
-            Time.scale = 1; Time.deltaTime = 0; Screen.sleepTimeout = -2;
+            Time.scale = 1; Time.deltaTime = 0; Screen.sleepTimeout = SleepTimeout.SystemSetting;
             PlayerPrefs.path = playerPrefsPath; PlayerPrefs.values = null;
             Advertisement.ready = false; EventSystem.current = null;
         }

@@ -84,7 +84,11 @@ namespace UnityEngine {
     }
 
     public static class Screen {
-        public static int sleepTimeout { get; set; } = -2;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+    }
+
+    public static class SleepTimeout {
+        public const int NeverSleep = -1, SystemSetting = -2;
     }
 
     public static class Application {
